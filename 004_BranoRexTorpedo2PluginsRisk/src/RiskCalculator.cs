@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+
+namespace BranoRex.Torpedo2.Plugins.Risk
+{
+    public delegate void ReturnHandler(BranoRex.Torpedo2.TMObjectModel.Interfaces.RiskReturn returnvalue);
+    public class RiskCalculator:MarshalByRefObject, BranoRex.Torpedo2.TMObjectModel.Interfaces.ICalculateRisk
+    {
+        #region instance variables
+        /// <summary>
+        /// Holds the rating from the dialog; stays null until the form raises ReturnValue.
+        /// </summary>
+        BranoRex.Torpedo2.TMObjectModel.Interfaces.RiskReturn objRisk = null;
+    #endregion
+
+        private void oRisk_ReturnValue(BranoRex.Torpedo2.TMObjectModel.Interfaces.RiskReturn returnvalue)
+        {
+
+            objRisk = returnvalue;
+        }
+
+        #region ICalculateRisk Members
+
+        BranoRex.Torpedo2.TMObjectModel.Interfaces.RiskReturn BranoRex.Torpedo2.TMObjectModel.Interfaces.ICalculateRisk.CalculateRisk(BranoRex.Torpedo2.TMObjectModel.ThreatModel currentTM, BranoRex.Torpedo2.TMObjectModel.Threat currentThreat, BranoRex.Torpedo2.TMObjectModel.XMLHashTable riskParams)
+        {
+            frmRisk oRisk = new frmRisk();
+            oRisk.Threat = currentThreat;
+            oRisk.lblThreat.Text = currentThreat.Name;
+            // Subscribe before ShowDialog so the form's choice is captured while the modal dialog
+            // runs.
+            oRisk.ReturnValue += new ReturnHandler(oRisk_ReturnValue);
+            // Any failure while presetting values is swallowed so the dialog still opens.
+            try
+            {
+                
+                
+                    if (riskParams != null)
+                    {
+                        // Stored values are only applied when both keys exist; with either missing
+                        // the dialog opens without preset risk.
+                        if (riskParams.Dictionary.ContainsKey("Impact") && riskParams.Dictionary.ContainsKey("Probability"))
+                        {
+                            oRisk.SetRisk(riskParams.Dictionary["Impact"], riskParams.Dictionary["Probability"]);
+
+                        }
+
+                    
+                    }
+            }
+            catch
+            { }
+            oRisk.ShowDialog();
+            // Returns whatever the last ReturnValue event stored; if the dialog closes without
+            // raising it, the result is null.
+            return objRisk;
+        }
+    #endregion
+}
+
+}
