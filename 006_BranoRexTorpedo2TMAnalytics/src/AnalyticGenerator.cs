@@ -1245,9 +1245,9 @@ namespace BranoRex.Torpedo2.TMAnalytics
                         }
                         invComponentHash.Add(call.Component.Guid.ToString()+2, tempArr);
 
-                        // Roles on calls marked Authorize go in the "Impersonated Roles" column.
+                        // Roles on calls marked Impersonate go in the "Impersonated Roles" column.
                         // Roles on all other calls go in "Delegated Role".
-                        if (call.Authorization == EnumAuthorization.Authorize)
+                        if (call.Authorization == EnumAuthorization.Impersonate)
                         {
                             if (invComponentHash[call.Component.Guid.ToString()+4] != null)
                             {
@@ -1624,26 +1624,26 @@ namespace BranoRex.Torpedo2.TMAnalytics
 			SortedArrayList mitigationList = new SortedArrayList();
 			foreach (ConfidentialityThreat threat in ((TMObjectCollection) tm.Threats.ConfidentialityThreats).Collection)
 			{
-				foreach (Mitigation m in threat.Mitigations)
+				foreach (MitigationAssignment m in threat.Mitigations)
 				{
 					// A mitigation that belongs to several threats is added once for each of them.
-					mitigationList.Add(m);
+					mitigationList.Add(m.Mitigation);
 				}
 			}
 
 			foreach (IntegrityThreat threat in ((TMObjectCollection) tm.Threats.IntegrityThreats).Collection)
 			{
-				foreach (Mitigation m in threat.Mitigations)
+				foreach (MitigationAssignment m in threat.Mitigations)
 				{
-					mitigationList.Add(m);
+					mitigationList.Add(m.Mitigation);
 				}
 			}
 
 			foreach (AvailabilityThreat threat in ((TMObjectCollection) tm.Threats.AvailabilityThreats).Collection)
 			{
-				foreach (Mitigation m in threat.Mitigations)
+				foreach (MitigationAssignment m in threat.Mitigations)
 				{
-					mitigationList.Add(m);
+					mitigationList.Add(m.Mitigation);
 				}
 			}
 

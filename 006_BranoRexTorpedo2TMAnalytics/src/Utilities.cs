@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 
-using Microsoft.ACESec.IO;
 using BranoRex.Torpedo2.TMObjectModel;
 
 namespace BranoRex.Torpedo2.TMAnalytics
@@ -152,6 +151,17 @@ namespace BranoRex.Torpedo2.TMAnalytics
                 }
             }
             return 0;
+        }
+    }
+
+    /// <summary>
+    /// Orders model objects by Name, as the matrices sort their role columns.
+    /// </summary>
+    public class ObjectNameComparer : IComparer
+    {
+        public int Compare(object x, object y)
+        {
+            return string.Compare(((TMBaseObject)x).Name, ((TMBaseObject)y).Name);
         }
     }
 
