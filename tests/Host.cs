@@ -1,0 +1,40 @@
+using System;
+using System.IO;
+using Xunit;
+
+// Tests share the console and Windows Forms, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace BranoRex.Torpedo2.Tests
+{
+    /// <summary>
+    /// Runs the example program's entry point and keeps what it printed.
+    /// </summary>
+    public static class Host
+    {
+        public static int Run(out string output, params string[] args)
+        {
+            TextWriter oldOut = Console.Out, oldError = Console.Error;
+            StringWriter w = new StringWriter();
+            Console.SetOut(w);
+            Console.SetError(w);
+            try
+            {
+                return Example.Program.Main(args);
+            }
+            finally
+            {
+                Console.SetOut(oldOut);
+                Console.SetError(oldError);
+                output = w.ToString();
+            }
+        }
+
+        public static string TempFile(string name)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(dir);
+            return Path.Combine(dir, name);
+        }
+    }
+}
