@@ -30,6 +30,14 @@ namespace BranoRex.Torpedo2.Tests
             }
         }
 
+        /// <summary>
+        /// A file beside the tests: a built plugin dll or a file of data/.
+        /// </summary>
+        public static string Beside(string name)
+        {
+            return Path.Combine(Path.GetDirectoryName(new Uri(typeof(Host).Assembly.CodeBase).LocalPath), name);
+        }
+
         public static string TempFile(string name)
         {
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
