@@ -11,6 +11,12 @@ namespace BranoRex.Torpedo2.Tests
     public class ImportTests
     {
         private const string SdmPlugin = "BranoRex.Torpedo2.Plugins.Import.dll";
+        private const string V1Plugin = "BranoRex.Torpedo2.TMImport.dll";
+
+        private static IThreatModelImport Plugin(string dll)
+        {
+            return (IThreatModelImport)new PluginLoader.PluginLoader().LoadImportExportPlugin(Host.Beside(dll));
+        }
 
         [Fact]
         public void DeploymentReportImportsOneComponentPerSystem()
@@ -32,8 +38,34 @@ namespace BranoRex.Torpedo2.Tests
         [Fact]
         public void DeploymentReportThatIsNotXmlThrows()
         {
-            IThreatModelImport plugin = (IThreatModelImport)new PluginLoader.PluginLoader().LoadImportExportPlugin(Host.Beside(SdmPlugin));
+            IThreatModelImport plugin = Plugin(SdmPlugin);
             Assert.Throws<XmlException>(() => plugin.Import(new MemoryStream(Encoding.UTF8.GetBytes("not a report"))));
+        }
+
+        [Fact]
+        public void VersionOneFileImportsWithItsReferencesLinked()
+        {
+            ThreatModel tm;
+            using (FileStream input = File.OpenRead(Host.Beside("data/shop.atm")))
+                tm = Plugin(V1Plugin).Import(input);
+
+            UserRole customer = (UserRole)tm.ApplicationDecompositionGroup.RolesGroup.UserRolesGroup.Collection[0];
+            Component site = (Component)tm.ApplicationDecompositionGroup.ComponentsGroup.Collection[0];
+            Call call = (Call)((ApplicationUseCase)tm.ApplicationUseCasesGroup.Collection[0]).Calls[0];
+            IntegrityThreat threat = (IntegrityThreat)tm.Threats.IntegrityThreats.Collection[0];
+            Assert.Equal("Customer", customer.Name);
+            Assert.Same(customer, site.Roles[0]);
+            Assert.Same(customer, call.Caller);
+            Assert.Same(site, call.Component);
+            Assert.Same(call, threat.Call);
+            Assert.Equal(EnumImpact.High, threat.Impact);
+        }
+
+        [Fact]
+        public void VersionOneImportOfAnotherFileReturnsNull()
+        {
+            Assert.Null(Plugin(V1Plugin).Import(new MemoryStream(Encoding.UTF8.GetBytes("<Report><Name>x</Name></Report>"))));
+            Assert.Null(Plugin(V1Plugin).Import(new MemoryStream(Encoding.UTF8.GetBytes("not xml"))));
         }
     }
 }
