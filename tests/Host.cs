@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Windows.Forms;
 using Xunit;
 
 // Tests share the console and Windows Forms, so they run one at a time.
@@ -36,6 +37,37 @@ namespace BranoRex.Torpedo2.Tests
         public static string Beside(string name)
         {
             return Path.Combine(Path.GetDirectoryName(new Uri(typeof(Host).Assembly.CodeBase).LocalPath), name);
+        }
+
+        /// <summary>
+        /// Acts on the next dialog that a plugin shows, once its modal loop runs.
+        /// </summary>
+        public static void WhenDialogOpens(Action<Form> act)
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f.Visible)
+                    {
+                        timer.Stop();
+                        act(f);
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+        }
+
+        public static T Control<T>(Form form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true)[0];
+        }
+
+        public static void Click(Form form, string button)
+        {
+            Control<Button>(form, button).PerformClick();
         }
 
         public static string TempFile(string name)

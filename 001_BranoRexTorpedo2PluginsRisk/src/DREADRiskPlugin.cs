@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using BranoRex.Torpedo2.TMObjectModel;
 using BranoRex.Torpedo2.TMObjectModel.Interfaces;
+using ICalculateRisk = BranoRex.Torpedo2.TMObjectModel.Interfaces.ICalculateRisk;
 
 namespace BranoRex.Torpedo2.Plugins.Risk
 {
