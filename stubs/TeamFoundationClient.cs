@@ -21,7 +21,7 @@ namespace Microsoft.TeamFoundation.Client
                 throw new IOException("The work item server at " + uri + " could not be reached.");
         }
 
-        public string Folder
+        internal string Folder
         {
             get { return folder; }
         }

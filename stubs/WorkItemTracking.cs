@@ -90,9 +90,9 @@ namespace Microsoft.TeamFoundation.WorkItemTracking.Client
             Project = project;
         }
 
-        public string Name { get; private set; }
+        internal string Name { get; private set; }
 
-        public Project Project { get; private set; }
+        internal Project Project { get; private set; }
     }
 
     public class WorkItem
@@ -106,7 +106,7 @@ namespace Microsoft.TeamFoundation.WorkItemTracking.Client
             Description = "";
         }
 
-        public int Id { get; private set; }
+        private int Id { get; set; }
 
         public string Title { get; set; }
 
