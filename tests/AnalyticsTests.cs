@@ -1,3 +1,4 @@
+using System.Collections;
 using BranoRex.Torpedo2.TMAnalytics;
 using BranoRex.Torpedo2.TMObjectModel;
 using Xunit;
@@ -65,7 +66,9 @@ namespace BranoRex.Torpedo2.Tests
         [Fact]
         public void ProfileShowsCallersDataAndTheRolesOfInvokedComponents()
         {
-            ThreatModel tm = Loaded(new Models());
+            Models m = new Models();
+            m.UseCase.Add(new Call { Name = "Log", Caller = m.Site, Action = "Write" });
+            ThreatModel tm = Loaded(m);
             Component site = (Component)tm.ApplicationDecompositionGroup.ComponentsGroup.Collection[0];
             string page = new AnalyticGenerator().GenerateComponentProfile(tm, site);
 
@@ -73,6 +76,21 @@ namespace BranoRex.Torpedo2.Tests
             Assert.Contains("<tr><td style='background-color: #eaf0f6;'>Database</td><td><div class='aclRoles'>1. Customer</DIV></td><td></td>", page);
             Assert.Contains("<tr><td style='background-color: #eaf0f6;'>Order Page</td><td></td><td><div class='aclRoles'>1. Web Account</DIV></td>", page);
             Assert.Equal("", new AnalyticGenerator().GenerateComponentProfile(tm, tm.Threats));
+        }
+
+        [Fact]
+        public void NodeListsDoNotFindAnAbsentNode()
+        {
+            Models m = new Models();
+            foreach (ArrayList list in new ArrayList[] { new LinkedListNodes(), new LinkedCallNodes() })
+            {
+                list.Add(new LinkedListNode(m.Site, "Submit", 1, null));
+                LinkedListNode absent = new LinkedListNode(m.Db, "Insert", 1, null);
+                Assert.Equal(-1, list.IndexOf(absent));
+                list.Remove(absent);
+                Assert.Equal(0, list.IndexOf(new LinkedListNode(m.Site, "Render", 1, null)));
+                Assert.Single(list);
+            }
         }
 
         [Fact]

@@ -1210,8 +1210,8 @@ namespace BranoRex.Torpedo2.TMAnalytics
                 {
 
                     // The item is the caller, so the called item is collected under "Invoked
-                    // Components".
-                    if (call.Caller == component)
+                    // Components". A call with no target adds no row.
+                    if (call.Caller == component && call.Component != null)
                     {
                         if (! invComponentArray.Contains (call.Component))
                             invComponentArray.Add(call.Component);

@@ -180,9 +180,8 @@ namespace BranoRex.Torpedo2.TMAnalytics
 				{
 				}
 			}
-			// When no match is found the loop ends with i equal to Count, not -1, so callers must
-			// compare against Count.
-			return i;
+			// When no match is found the loop ends with i equal to Count, and -1 is returned.
+			return i < Count ? i : -1;
 		}
 
 
@@ -322,7 +321,7 @@ namespace BranoRex.Torpedo2.TMAnalytics
 				{
 					LinkedListNode ln = (LinkedListNode)this[i];
 					// A non-node entry or argument throws here and the exception is rethrown; no
-					// match returns Count.
+					// match returns -1.
 					if(ln.Component == ((LinkedListNode)item).Component)
 					{
 						break;
@@ -333,7 +332,7 @@ namespace BranoRex.Torpedo2.TMAnalytics
 					throw e;
 				}
 			}
-			return i;
+			return i < Count ? i : -1;
 		}
 
 
