@@ -61,8 +61,8 @@ namespace BranoRex.Torpedo2.TMImport
                 xslTransform.Transform(xmlReader, null, writer);
 
                 xslTransform = null;
-                string output = Encoding.UTF8.GetString(outfile.GetBuffer());
-                output.Remove(0, 1);
+                string output = Encoding.UTF8.GetString(outfile.GetBuffer(), 0, (int)outfile.Length);
+                output = output.Remove(0, 1);
                 outfile.Close();
 
                 outfile = null;
