@@ -51,6 +51,16 @@ namespace BranoRex.Torpedo2.Tests
             Assert.Same(((Vulnerability)attack.Vulnerabilities[0]).Mitigations[0], ((MitigationAssignment)threat.Mitigations[0]).Mitigation);
             Assert.Equal("High", threat.RiskParams.Dictionary["Impact"]);
             Assert.Equal(EnumImpact.Low, threat.Impact);
+            Assert.True(((MitigationAssignment)threat.Mitigations[0]).Mitigation.resolveGuids(tm));
+        }
+
+        [Fact]
+        public void AccessRuleIsADuplicateOnlyWithTheSamePermissions()
+        {
+            Models m = new Models();
+            ConditionalAccessControlGroup acl = m.Orders.ConditionalAccessControlsGroup;
+            Assert.True(acl.Contains(new ConditionalAccessControl { Role = m.Customer, Read = true }));
+            Assert.False(acl.Contains(new ConditionalAccessControl { Role = m.Customer, Update = true }));
         }
 
         [Fact]
@@ -121,6 +131,8 @@ namespace BranoRex.Torpedo2.Tests
             Assert.Equal("Web Site (2)", first.Name);
             Assert.Equal("Web Site (3)", second.Name);
             Assert.NotEqual(m.Site.Guid, first.Guid);
+            ((Object)((Component)first).Objects[0]).Name = "Copied Page";
+            Assert.Equal("Order Page", m.Page.Name);
             Assert.False(group.IsOperationAllowed(EnumAllowedOperations.Delete, m.Tm, null));
             Assert.Null(group.PerformOperation(EnumAllowedOperations.Paste, new Object()));
         }

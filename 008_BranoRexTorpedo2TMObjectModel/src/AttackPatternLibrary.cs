@@ -86,14 +86,11 @@ namespace BranoRex.Torpedo2.TMObjectModel
         }
 
         /// <summary>
-        /// Passes the library itself rather than the model. The result is ignored, so this always
-        /// reports success.
+        /// Passes the library itself rather than the model, and reports the attacks' result.
         /// </summary>
         public override bool resolveGuids(TMBaseObject tm)
         {
-            mAttacksGrp.resolveGuids(this);
-            
-            return true;
+            return mAttacksGrp.resolveGuids(this);
         }
 	
 

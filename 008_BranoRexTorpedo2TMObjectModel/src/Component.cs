@@ -167,8 +167,8 @@ namespace BranoRex.Torpedo2.TMObjectModel
 		}
 		/// <summary>
 		/// Turns loaded Guids into live objects. Returns false when any role, relevancy or data
-		/// Guid is not found, or when no run-as identity was found, including for a component saved
-		/// without one.
+		/// Guid is not found, or when a saved run-as identity was not found. A component saved
+		/// without one resolves.
 		/// </summary>
 		public override bool resolveGuids(TMBaseObject tm)
 		{
@@ -298,7 +298,7 @@ namespace BranoRex.Torpedo2.TMObjectModel
 					}
 				}
 			}
-			if ((arGuidsToRemove.Count) > 0 || (blnGot == false))
+			if ((arGuidsToRemove.Count) > 0 || (this._runAsGuid != System.Guid.Empty && blnGot == false))
 			{
 				return false;
 			}
@@ -355,8 +355,8 @@ namespace BranoRex.Torpedo2.TMObjectModel
 
 		}
 		/// <summary>
-		/// Shallow copy: the new component shares this one's ApplicationData, Object, Relevancy,
-		/// Role and identity instances instead of getting copies.
+		/// The child Objects are cloned in order; the new component shares this one's
+		/// ApplicationData, Relevancy, Role and identity instances instead of getting copies.
 		/// </summary>
 		public override TMBaseObject Clone()
 		{
@@ -367,7 +367,7 @@ namespace BranoRex.Torpedo2.TMObjectModel
 			}
 			foreach (Object oT in this.Collection)
 			{
-				oNewObject.Collection.Add(oT);
+				oNewObject.Collection.Add(oT.Clone());
 			}
 			oNewObject.Description = this.Description;
 			oNewObject.IsDatastore = this.IsDatastore;

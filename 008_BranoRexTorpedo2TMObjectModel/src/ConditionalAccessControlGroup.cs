@@ -64,7 +64,7 @@ namespace BranoRex.Torpedo2.TMObjectModel
 
         /// <summary>
         /// Reports whether another rule in the group matches cac. A match needs the same role,
-        /// condition and conditional access, plus at least one of the four CRUD flags equal.
+        /// condition and conditional access, plus all four CRUD flags equal.
         /// Comparing the Guid strings skips cac itself, so an item already in the group does not
         /// match against itself. An empty group gives false.
         /// </summary>
@@ -72,7 +72,7 @@ namespace BranoRex.Torpedo2.TMObjectModel
         {
             foreach (ConditionalAccessControl c in Collection)
             {
-                if (c.Role == cac.Role && (c.Create == cac.Create || c.Read == cac.Read || c.Update == cac.Update || c.Delete == cac.Delete) &&
+                if (c.Role == cac.Role && (c.Create == cac.Create && c.Read == cac.Read && c.Update == cac.Update && c.Delete == cac.Delete) &&
                     c.Condition == cac.Condition && c.ConditionalAccess == cac.ConditionalAccess && c.Guid.ToString() != cac.Guid.ToString())
                 {
                     return true;

@@ -45,11 +45,11 @@ namespace BranoRex.Torpedo2.TMObjectModel
 			return null;
 		}
 		/// <summary>
-		/// Returns false because a countermeasure holds no Guid references to resolve.
+		/// Returns true because a countermeasure holds no Guid references to resolve.
 		/// </summary>
 		public override bool resolveGuids(TMBaseObject tm) 
 		{
-			return false;
+			return true;
 		}
 		public override bool IsOperationAllowed(EnumAllowedOperations oper, ThreatModel tm, TMBaseObject obj)
 		{

@@ -39,11 +39,11 @@ namespace BranoRex.Torpedo2.TMObjectModel
         }
 
         /// <summary>
-        /// Does no relinking and always reports false.
+        /// Does no relinking and always reports success.
         /// </summary>
         public override bool resolveGuids(TMObjectModel.TMBaseObject tm)
         {
-            return false;
+            return true;
         }
 
         public override bool IsOperationAllowed(EnumAllowedOperations oper, TMObjectModel.ThreatModel tm, TMObjectModel.TMBaseObject obj)
