@@ -16,6 +16,7 @@ namespace BranoRex.Torpedo2.Plugins.Risk
 
         RiskReturn ICalculateRisk.CalculateRisk(ThreatModel currentTM, Threat currentThreat, XMLHashTable riskParams)
         {
+            objRisk = null;
             DREAD dialog = new DREAD();
             dialog.Threat = currentThreat;
             dialog.lblThreat.Text = currentThreat.Name;
@@ -52,6 +53,7 @@ namespace BranoRex.Torpedo2.Plugins.Risk
             // ShowDialog blocks until the dialog closes, so the ReturnValue handler has already
             // run, if it was raised, before objRisk is returned.
             dialog.ShowDialog();
+            dialog.Dispose();
             // Stays null unless the dialog raised ReturnValue during this call.
             return objRisk;
         }
