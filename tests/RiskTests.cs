@@ -113,6 +113,19 @@ namespace BranoRex.Torpedo2.Tests
         }
 
         [Fact]
+        public void CancelAfterAnEarlierRatingReturnsNothing()
+        {
+            foreach (string dll in new[] { DreadPlugin, ImpactPlugin })
+            {
+                TMObjectModel.Interfaces.ICalculateRisk plugin = new PluginLoader.PluginLoader().LoadRiskPlugin(Host.Beside(dll));
+                Host.WhenDialogOpens(f => Host.Click(f, "btnOK"));
+                Assert.NotNull(plugin.CalculateRisk(new Models().Tm, new IntegrityThreat(), null));
+                Host.WhenDialogOpens(f => Host.Click(f, "btnCancel"));
+                Assert.Null(plugin.CalculateRisk(new Models().Tm, new IntegrityThreat(), null));
+            }
+        }
+
+        [Fact]
         public void LoaderFindsEachRiskPlugin()
         {
             Assert.IsType<DREADRiskPlugin>(new PluginLoader.PluginLoader().LoadRiskPlugin(Host.Beside(DreadPlugin)));

@@ -25,6 +25,7 @@ namespace BranoRex.Torpedo2.Plugins.Risk
 
         BranoRex.Torpedo2.TMObjectModel.Interfaces.RiskReturn BranoRex.Torpedo2.TMObjectModel.Interfaces.ICalculateRisk.CalculateRisk(BranoRex.Torpedo2.TMObjectModel.ThreatModel currentTM, BranoRex.Torpedo2.TMObjectModel.Threat currentThreat, BranoRex.Torpedo2.TMObjectModel.XMLHashTable riskParams)
         {
+            objRisk = null;
             frmRisk oRisk = new frmRisk();
             oRisk.Threat = currentThreat;
             oRisk.lblThreat.Text = currentThreat.Name;
@@ -52,6 +53,7 @@ namespace BranoRex.Torpedo2.Plugins.Risk
             catch
             { }
             oRisk.ShowDialog();
+            oRisk.Dispose();
             // Returns whatever the last ReturnValue event stored; if the dialog closes without
             // raising it, the result is null.
             return objRisk;
