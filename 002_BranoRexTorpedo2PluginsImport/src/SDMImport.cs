@@ -64,7 +64,7 @@ namespace BranoRex.Torpedo2.Plugins.Import
 				 * cut the XML header, because of model deserialization
 				 * the objects have defined namespaces 
 				 */
-				string raw = Encoding.ASCII.GetString(outputStream.GetBuffer(), 0, (int)outputStream.Length).Substring(3);
+				string raw = Encoding.UTF8.GetString(outputStream.GetBuffer(), 3, (int)outputStream.Length - 3);
 				// The second child node of the document is read as the root below, so the header
 				// cut above must leave that layout in place.
 				xsdTransformed.LoadXml(raw);
