@@ -83,6 +83,7 @@ namespace BranoRex.Torpedo2.Plugins.Export
                 VSExport exportDialog = new VSExport();
                 exportDialog.ThreatModel = currentTM;
                 exportDialog.ShowDialog();
+                exportDialog.Dispose();
                 exportDialog = null;
                 return true;
             }
