@@ -66,10 +66,10 @@ namespace BranoRex.Torpedo2.TMAnalytics
             StringBuilder results = new StringBuilder();
             int c = 0;
 
-            foreach (ApplicationData data in ((TMObjectCollection) tm.ApplicationDecompositionGroup.ApplicationDataGroup).Collection)
+            foreach (ApplicationData data in tm.ApplicationDecompositionGroup.ApplicationDataGroup.Collection)
             {
                 dataList.Add(data);
-                foreach (ConditionalAccessControl conditionalAccess in ((TMObjectCollection) data.ConditionalAccessControlsGroup).Collection)
+                foreach (ConditionalAccessControl conditionalAccess in data.ConditionalAccessControlsGroup.Collection)
                 {
                    // case : create read update delete
                     row = new string[] {"", "", "", ""};
@@ -140,12 +140,12 @@ namespace BranoRex.Torpedo2.TMAnalytics
 
             // Roles are matched by reference, so a role already added from an access entry is not
             // added twice.
-            foreach (UserRole role in ((TMObjectCollection) tm.ApplicationDecompositionGroup.RolesGroup.UserRolesGroup).Collection)
+            foreach (UserRole role in tm.ApplicationDecompositionGroup.RolesGroup.UserRolesGroup.Collection)
             {
                 if (! roleList.Contains(role))
                     roleList.Add(role);
             }
-            foreach (ServiceRole serviceRole in ((TMObjectCollection) tm.ApplicationDecompositionGroup.RolesGroup.ServiceRolesGroup).Collection)
+            foreach (ServiceRole serviceRole in tm.ApplicationDecompositionGroup.RolesGroup.ServiceRolesGroup.Collection)
             {
                 if (! roleList.Contains(serviceRole))
                     roleList.Add(serviceRole);
@@ -178,7 +178,7 @@ namespace BranoRex.Torpedo2.TMAnalytics
 
             // Adds any data not seen in the first pass. In practice the first pass already adds
             // every item once, so this only guards against duplicates.
-            foreach (ApplicationData data in ((TMObjectCollection) tm.ApplicationDecompositionGroup.ApplicationDataGroup).Collection)
+            foreach (ApplicationData data in tm.ApplicationDecompositionGroup.ApplicationDataGroup.Collection)
             {
                 if (! dataList.Contains(data))
                     dataList.Add(data);
@@ -261,9 +261,8 @@ namespace BranoRex.Torpedo2.TMAnalytics
                                     // in the "Use Cases:" list.
                                     cnt++;
                                     string strUseCaseList = "";
-                                    foreach(object o in ActiveUseCaseList)
+                                    foreach(string s in ActiveUseCaseList)
                                     {
-                                       string s = (string) o;
                                        // Each name is followed by ", ". The trailing two
                                        // characters are cut when the list is printed.
                                        strUseCaseList += (s+", ");
@@ -304,9 +303,8 @@ namespace BranoRex.Torpedo2.TMAnalytics
                                 {
                                     cnt++;
                                     string strUseCaseList = "";
-                                    foreach(object o in ActiveUseCaseList)
+                                    foreach(string s in ActiveUseCaseList)
                                     {
-                                        string s = (string) o;
                                         strUseCaseList += (s+", ");
                                     }
                                     useCaseList.Add(strUseCaseList);
@@ -342,9 +340,8 @@ namespace BranoRex.Torpedo2.TMAnalytics
                                 {
                                     cnt++;
                                     string strUseCaseList = "";
-                                    foreach(object o in ActiveUseCaseList)
+                                    foreach(string s in ActiveUseCaseList)
                                     {
-                                        string s = (string) o;
                                         strUseCaseList += (s+", ");
                                     }
                                     useCaseList.Add(strUseCaseList);
@@ -379,9 +376,8 @@ namespace BranoRex.Torpedo2.TMAnalytics
                                 {
                                     cnt++;
                                     string strUseCaseList = "";
-                                    foreach(object o in ActiveUseCaseList)
+                                    foreach(string s in ActiveUseCaseList)
                                     {
-                                        string s = (string) o;
                                         strUseCaseList += (s+", ");
                                     }
                                     useCaseList.Add(strUseCaseList);
@@ -483,7 +479,7 @@ namespace BranoRex.Torpedo2.TMAnalytics
             bool flag;
 
             // prepared hashtable for ACM
-            foreach (Component component in ((TMObjectCollection) tm.ApplicationDecompositionGroup.ComponentsGroup).Collection)
+            foreach (Component component in tm.ApplicationDecompositionGroup.ComponentsGroup.Collection)
             {
                 foreach (Role role in component.Roles  )
                 {
@@ -503,7 +499,7 @@ namespace BranoRex.Torpedo2.TMAnalytics
                             // A fresh list is used only when no list exists yet for this role and
                             // component. Otherwise it is replaced by the stored list below.
                             row2 = new ArrayList();
-                            foreach(ConditionalAccessControl conditionalAccess in ((TMObjectCollection) appData.ConditionalAccessControlsGroup).Collection)
+                            foreach(ConditionalAccessControl conditionalAccess in appData.ConditionalAccessControlsGroup.Collection)
                             {
                                 // Slots 0 to 3 are Create, Read, Update and Delete. Each holds "",
                                 // the letter for unconditional access, or a condition number. Slot
@@ -590,9 +586,8 @@ namespace BranoRex.Torpedo2.TMAnalytics
                     }
                 }
 
-                foreach (Object o in component.Objects)
+                foreach (Object obj in component.Objects)
                 {
-                    Object obj = (Object) o;
                     foreach (Role role in obj.Roles)
                     {
                         if (! roleList.Contains(role))
@@ -614,13 +609,13 @@ namespace BranoRex.Torpedo2.TMAnalytics
                 }
             }
             
-             foreach (UserRole role in ((TMObjectCollection) tm.ApplicationDecompositionGroup.RolesGroup.UserRolesGroup).Collection)
+             foreach (UserRole role in tm.ApplicationDecompositionGroup.RolesGroup.UserRolesGroup.Collection)
             {
                 if (! roleList.Contains(role))
                     roleList.Add(role);
              }
             
-            foreach (ServiceRole role in ((TMObjectCollection) tm.ApplicationDecompositionGroup.RolesGroup.ServiceRolesGroup).Collection)
+            foreach (ServiceRole role in tm.ApplicationDecompositionGroup.RolesGroup.ServiceRolesGroup.Collection)
             {
                 if (! roleList.Contains(role))
                     roleList.Add(role);
@@ -688,7 +683,7 @@ namespace BranoRex.Torpedo2.TMAnalytics
 			
             results.Append("</tr>");
 			
-            foreach (Component component in ((TMObjectCollection) tm.ApplicationDecompositionGroup.ComponentsGroup).Collection)
+            foreach (Component component in tm.ApplicationDecompositionGroup.ComponentsGroup.Collection)
             {
 				results.Append("<tr class='accessRow'>");
                 results.Append("<td class='componentElements'>" + EncodeHtml (component.getSingleLineDisplayName(MAX_COLUMN_WIDTH)) + "</td>");
@@ -704,14 +699,13 @@ namespace BranoRex.Torpedo2.TMAnalytics
 						results.Append("<br />");
                         // The call list is printed only when some call supports this role on this
                         // item. Otherwise the highlighted cell has no [n] link.
-                        ArrayList ActiveUseCaseList = tm.ApplicationUseCasesGroup.FindSupportingCalls (role, (TMBaseObject) component);
+                        ArrayList ActiveUseCaseList = tm.ApplicationUseCasesGroup.FindSupportingCalls (role, component);
                         if(ActiveUseCaseList.Count > 0)
                         {
                             cnt2++;
                             StringBuilder sb = new StringBuilder();
-                            foreach(object o in ActiveUseCaseList)
+                            foreach(string s in ActiveUseCaseList)
                             {
-                                string s = (string) o;
                                 sb.Append(s + ", ");
                             }
                             useCaseList.Add (sb.ToString());
@@ -767,9 +761,8 @@ namespace BranoRex.Torpedo2.TMAnalytics
                 }
 
                 results.Append("</tr>");
-                foreach (Object o in component.Objects)
+                foreach (Object obj in component.Objects)
                 {
-                    Object obj = (Object) o;
                     results.Append("<tr class='accessRow'>");
                     results.Append("<td class='componentElements'>");
                     results.Append("<span class='objectItem'>"+ EncodeHtml (component.getSingleLineDisplayName(MAX_COLUMN_WIDTH)) +
@@ -784,14 +777,13 @@ namespace BranoRex.Torpedo2.TMAnalytics
 							results.Append("</div>");
 							results.Append("<br />");
 
-							ArrayList ActiveUseCaseList = tm.ApplicationUseCasesGroup.FindSupportingCalls (role, (TMBaseObject) obj);
+							ArrayList ActiveUseCaseList = tm.ApplicationUseCasesGroup.FindSupportingCalls (role, obj);
                             if(ActiveUseCaseList.Count > 0)
                             {
                                 cnt2++;
                                 StringBuilder sb = new StringBuilder();
-                                foreach(object o2 in ActiveUseCaseList)
+                                foreach(string s in ActiveUseCaseList)
                                 {
-                                    string s = (string) o2;
                                     sb.Append(s + ", ");
                                 }
                                 useCaseList.Add (sb.ToString());
@@ -865,7 +857,7 @@ namespace BranoRex.Torpedo2.TMAnalytics
 			bool unauthorizedAccess = false;
 
             // prepared hashtable for ACM
-            foreach (ApplicationUseCase appUseCase in ((TMObjectCollection) tm.ApplicationUseCasesGroup).Collection)
+            foreach (ApplicationUseCase appUseCase in tm.ApplicationUseCasesGroup.Collection)
             {
                 foreach (Call call in appUseCase.Calls)
                 {
@@ -913,12 +905,12 @@ namespace BranoRex.Torpedo2.TMAnalytics
                     }
                 }
             }
-            foreach (UserRole role in ((TMObjectCollection) tm.ApplicationDecompositionGroup.RolesGroup.UserRolesGroup).Collection)
+            foreach (UserRole role in tm.ApplicationDecompositionGroup.RolesGroup.UserRolesGroup.Collection)
             {
                 if (! roleList.Contains(role))
                     roleList.Add(role);
             }
-            foreach (ServiceRole role in ((TMObjectCollection) tm.ApplicationDecompositionGroup.RolesGroup.ServiceRolesGroup).Collection)
+            foreach (ServiceRole role in tm.ApplicationDecompositionGroup.RolesGroup.ServiceRolesGroup.Collection)
             {
                 if (! roleList.Contains(role))
                     roleList.Add(role);
@@ -982,7 +974,7 @@ namespace BranoRex.Torpedo2.TMAnalytics
                 results.Append("<td width='"+ x +"'>"+ EncodeHtml (role.getSingleLineDisplayName(MAX_COLUMN_WIDTH)) +"</td>");
             }
             results.Append("</tr>");
-            foreach (Component component in ((TMObjectCollection) tm.ApplicationDecompositionGroup.ComponentsGroup).Collection)
+            foreach (Component component in tm.ApplicationDecompositionGroup.ComponentsGroup.Collection)
             {
 				results.Append("<tr class='accessRow'>");
                 results.Append("<td class='componentElements'>" + EncodeHtml(component.getSingleLineDisplayName(MAX_COLUMN_WIDTH)) + "</td>");
@@ -997,16 +989,15 @@ namespace BranoRex.Torpedo2.TMAnalytics
                         {
                             // Use cases are looked up for this exact action, role and item, so the
                             // same action name can link to different lists in different cells.
-                            ArrayList ActiveUseCaseList = tm.ApplicationUseCasesGroup.FindSupportingUseCases (role, objFuncs[i-1].ToString(), (TMBaseObject) component);
+                            ArrayList ActiveUseCaseList = tm.ApplicationUseCasesGroup.FindSupportingUseCases (role, objFuncs[i-1].ToString(), component);
                             if(ActiveUseCaseList.Count > 0)
                             {
                                 // The number matches the order of useCaseList and the item_n ids
                                 // printed under "Use Cases:".
                                 cnt ++;
                                 string strUseCaseList = "";
-                                foreach(object o in ActiveUseCaseList)
+                                foreach(string s in ActiveUseCaseList)
                                 {
-                                    string s = (string) o;
                                     strUseCaseList += (s + ", ");
                                 }
                                 useCaseList.Add (strUseCaseList);
@@ -1057,14 +1048,13 @@ namespace BranoRex.Torpedo2.TMAnalytics
                             objFuncs = (ArrayList) accessHash[getKey(role.Guid.ToString(),o.Guid.ToString())];
                             for (int i = 1; i <= objFuncs.Count; i++)
                             {
-                                ArrayList ActiveUseCaseList = tm.ApplicationUseCasesGroup.FindSupportingUseCases (role, objFuncs[i-1].ToString(), (TMBaseObject) o);
+                                ArrayList ActiveUseCaseList = tm.ApplicationUseCasesGroup.FindSupportingUseCases (role, objFuncs[i-1].ToString(), o);
                                 if(ActiveUseCaseList.Count > 0)
                                 {
                                     cnt ++;
                                     string strUseCaseList = "";
-                                    foreach(object o2 in ActiveUseCaseList)
+                                    foreach(string s in ActiveUseCaseList)
                                     {
-                                        string s = (string) o2;
                                         strUseCaseList += (s + ", ");
                                     }
                                     useCaseList.Add (strUseCaseList);
@@ -1113,14 +1103,13 @@ namespace BranoRex.Torpedo2.TMAnalytics
                         objFuncs = (ArrayList) accessHash[getKey(role.Guid.ToString(),dependency.Guid.ToString())];
                         for (int i = 1; i <= objFuncs.Count; i++)
                         {
-                            ArrayList ActiveUseCaseList = tm.ApplicationUseCasesGroup.FindSupportingUseCases (role, objFuncs[i-1].ToString(), (TMBaseObject) dependency);
+                            ArrayList ActiveUseCaseList = tm.ApplicationUseCasesGroup.FindSupportingUseCases (role, objFuncs[i-1].ToString(), dependency);
                             if(ActiveUseCaseList.Count > 0)
                             {
                                 cnt ++;
                                 string strUseCaseList = "";
-                                foreach(object o in ActiveUseCaseList)
+                                foreach(string s in ActiveUseCaseList)
                                 {
-                                    string s = (string) o;
                                     strUseCaseList += (s + ", ");
                                 }
                                 useCaseList.Add (strUseCaseList);
@@ -1204,7 +1193,7 @@ namespace BranoRex.Torpedo2.TMAnalytics
             if (!(component is Component || component is Object))
                 return "";
 
-            foreach (ApplicationUseCase appUseCase in ((TMObjectCollection) tm.ApplicationUseCasesGroup).Collection)
+            foreach (ApplicationUseCase appUseCase in tm.ApplicationUseCasesGroup.Collection)
             {
                 foreach (Call call in appUseCase.Calls)
                 {
@@ -1622,7 +1611,7 @@ namespace BranoRex.Torpedo2.TMAnalytics
 		{
 			StringBuilder results = new StringBuilder();
 			SortedArrayList mitigationList = new SortedArrayList();
-			foreach (ConfidentialityThreat threat in ((TMObjectCollection) tm.Threats.ConfidentialityThreats).Collection)
+			foreach (ConfidentialityThreat threat in tm.Threats.ConfidentialityThreats.Collection)
 			{
 				foreach (MitigationAssignment m in threat.Mitigations)
 				{
@@ -1631,7 +1620,7 @@ namespace BranoRex.Torpedo2.TMAnalytics
 				}
 			}
 
-			foreach (IntegrityThreat threat in ((TMObjectCollection) tm.Threats.IntegrityThreats).Collection)
+			foreach (IntegrityThreat threat in tm.Threats.IntegrityThreats.Collection)
 			{
 				foreach (MitigationAssignment m in threat.Mitigations)
 				{
@@ -1639,7 +1628,7 @@ namespace BranoRex.Torpedo2.TMAnalytics
 				}
 			}
 
-			foreach (AvailabilityThreat threat in ((TMObjectCollection) tm.Threats.AvailabilityThreats).Collection)
+			foreach (AvailabilityThreat threat in tm.Threats.AvailabilityThreats.Collection)
 			{
 				foreach (MitigationAssignment m in threat.Mitigations)
 				{
@@ -1663,7 +1652,7 @@ namespace BranoRex.Torpedo2.TMAnalytics
 				// Items that are not Mitigation objects still get an empty row.
 				if (sai.Object is Mitigation)
 				{
-					results.Append(EncodeHtml(((Mitigation)sai.Object).Name.ToString())+ " (<b>" +  sai.Count.ToString() + "</b>)" );
+					results.Append(EncodeHtml(((Mitigation)sai.Object).Name)+ " (<b>" +  sai.Count.ToString() + "</b>)" );
 				}
 				results.Append("</td>");
 				results.Append("</tr>");
