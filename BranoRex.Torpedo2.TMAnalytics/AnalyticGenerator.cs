@@ -937,10 +937,8 @@ namespace BranoRex.Torpedo2.TMAnalytics
             foreach (Role role in sRoleList)
                 roleList.Add (role);
             
-            // y is the header column width and x is the role column width, both in pixels.
-            int y, x;
-            y = 130;
-            x = 120;
+            int headerWidth = 130;
+            int cellWidth = 120;
             ArrayList useCaseList = new ArrayList();
             int cnt = 0;
 
@@ -967,11 +965,11 @@ namespace BranoRex.Torpedo2.TMAnalytics
             results.Append("<img src='servicerole_icon.jpg' align='absmiddle' />Service Roles</td>");
             results.Append("</tr>");
             results.Append("<tr class='roleTitles'>");
-			results.Append("<td id='dataHeader' width='"+ y +"'>");
+			results.Append("<td id='dataHeader' width='"+ headerWidth +"'>");
 			results.Append("<img src='component_icon.jpg' align='absmiddle' />Components</td>");
             foreach (Role role in roleList)
             {
-                results.Append("<td width='"+ x +"'>"+ EncodeHtml (role.getSingleLineDisplayName(MAX_COLUMN_WIDTH)) +"</td>");
+                results.Append("<td width='"+ cellWidth +"'>"+ EncodeHtml (role.getSingleLineDisplayName(MAX_COLUMN_WIDTH)) +"</td>");
             }
             results.Append("</tr>");
             foreach (Component component in tm.ApplicationDecompositionGroup.ComponentsGroup.Collection)
@@ -1184,7 +1182,7 @@ namespace BranoRex.Torpedo2.TMAnalytics
             ArrayList invComponentArray = new ArrayList();
             // Hash keys are a GUID string with a one-digit suffix. For example, "<guid>" + 1
             // becomes "<guid>1". For invoked items, 1 is data received, 2 is data sent, 4 is roles
-            // on authorising calls and 5 is roles on the other calls. For callers, 1 is what the
+            // on impersonating calls and 5 is roles on the other calls. For callers, 1 is what the
             // caller sent, 2 is what it received and 3 is its roles.
             ArrayList tempArr;
 
