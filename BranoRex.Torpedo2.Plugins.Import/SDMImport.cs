@@ -80,12 +80,12 @@ namespace BranoRex.Torpedo2.Plugins.Import
 						Component currentComponent = new Component();
 						// A Component without a Name attribute throws here and stops the whole
 						// import.
-						currentComponent.Name = systemModel.Attributes["Name"].Value.ToString();
+						currentComponent.Name = systemModel.Attributes["Name"].Value;
 						currentComponent.Description = currentComponent.Name;
 
 						// Extends must be present and match exactly, case included; any value not
 						// listed becomes "Other".
-						switch(systemModel.Attributes["Extends"].Value.ToString())
+						switch(systemModel.Attributes["Extends"].Value)
 						{
 							case "Microsoft_Database:Database":
 								currentComponent.Type = "Database";

@@ -83,7 +83,7 @@ namespace BranoRex.Torpedo2.TMObjectModel
 		/// </summary>
 		public void resolveGuids()
 		{
-			bool b = resolveGuids(this);
+			resolveGuids(this);
 		}
 
 		/// <summary>
