@@ -1,21 +1,24 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using BranoRex.Torpedo2.TMObjectModel;
+using BranoRex.Torpedo2.TMObjectModel.Interfaces;
+using ICalculateRisk = BranoRex.Torpedo2.TMObjectModel.Interfaces.ICalculateRisk;
 
 
 namespace BranoRex.Torpedo2.Plugins.Risk
 {
-    public delegate void ReturnHandler(BranoRex.Torpedo2.TMObjectModel.Interfaces.RiskReturn returnvalue);
-    public class RiskCalculator:MarshalByRefObject, BranoRex.Torpedo2.TMObjectModel.Interfaces.ICalculateRisk
+    public delegate void ReturnHandler(RiskReturn returnvalue);
+    public class RiskCalculator:MarshalByRefObject, ICalculateRisk
     {
         #region instance variables
         /// <summary>
         /// Holds the rating from the dialog; stays null until the form raises ReturnValue.
         /// </summary>
-        BranoRex.Torpedo2.TMObjectModel.Interfaces.RiskReturn objRisk = null;
+        RiskReturn objRisk = null;
     #endregion
 
-        private void oRisk_ReturnValue(BranoRex.Torpedo2.TMObjectModel.Interfaces.RiskReturn returnvalue)
+        private void oRisk_ReturnValue(RiskReturn returnvalue)
         {
 
             objRisk = returnvalue;
@@ -23,7 +26,7 @@ namespace BranoRex.Torpedo2.Plugins.Risk
 
         #region ICalculateRisk Members
 
-        BranoRex.Torpedo2.TMObjectModel.Interfaces.RiskReturn BranoRex.Torpedo2.TMObjectModel.Interfaces.ICalculateRisk.CalculateRisk(BranoRex.Torpedo2.TMObjectModel.ThreatModel currentTM, BranoRex.Torpedo2.TMObjectModel.Threat currentThreat, BranoRex.Torpedo2.TMObjectModel.XMLHashTable riskParams)
+        RiskReturn ICalculateRisk.CalculateRisk(ThreatModel currentTM, Threat currentThreat, XMLHashTable riskParams)
         {
             objRisk = null;
             frmRisk oRisk = new frmRisk();
