@@ -46,20 +46,20 @@ namespace BranoRex.Torpedo2.Plugins.Risk
         /// <summary>
         /// 7 or more is High, 4 or more is Medium, anything lower is Low.
         /// </summary>
-        private static int Level(double mean)
+        private static EnumImpact Level(double mean)
         {
             if (mean >= 7)
-                return 3;
+                return EnumImpact.High;
             if (mean >= 4)
-                return 2;
-            return 1;
+                return EnumImpact.Medium;
+            return EnumImpact.Low;
         }
 
         private void btnOK_Click(object sender, EventArgs e)
         {
             RiskReturn oRisk = new RiskReturn();
             // Impact is the harm done, probability the ease of the attack.
-            oRisk.Impact = (EnumImpact)Level((double)(nudDamagePotential.Value + nudAffectedUsers.Value) / 2);
+            oRisk.Impact = Level((double)(nudDamagePotential.Value + nudAffectedUsers.Value) / 2);
             oRisk.Probability = (EnumProbability)Level((double)(nudReproducability.Value + nudExploitability.Value + nudDiscoverability.Value) / 3);
             oRisk.RiskRatingParams.Dictionary["DamagePotential"] = nudDamagePotential.Value.ToString();
             oRisk.RiskRatingParams.Dictionary["Reproducability"] = nudReproducability.Value.ToString();

@@ -20,7 +20,7 @@ namespace BranoRex.Torpedo2.Plugins.Risk
             DREAD dialog = new DREAD();
             dialog.Threat = currentThreat;
             dialog.lblThreat.Text = currentThreat.Name;
-            dialog.ReturnValue += new ReturnHandler(oRisk_ReturnValue);
+            dialog.ReturnValue += new ReturnHandler(dialog_ReturnValue);
             try
             {
                 if (riskParams != null)
@@ -58,7 +58,7 @@ namespace BranoRex.Torpedo2.Plugins.Risk
             return objRisk;
         }
 
-        private void oRisk_ReturnValue(RiskReturn returnvalue)
+        private void dialog_ReturnValue(RiskReturn returnvalue)
         {
             objRisk = returnvalue;
         }
