@@ -474,7 +474,7 @@ namespace BranoRex.Torpedo2.TMAnalytics
             string[] row;
             int cond = 0;
             ArrayList conditionList = new ArrayList();
-            ArrayList useCaseList = new ArrayList();
+            ArrayList callList = new ArrayList();
             ArrayList row2;
             bool flag;
 
@@ -699,16 +699,16 @@ namespace BranoRex.Torpedo2.TMAnalytics
 						results.Append("<br />");
                         // The call list is printed only when some call supports this role on this
                         // item. Otherwise the highlighted cell has no [n] link.
-                        ArrayList ActiveUseCaseList = tm.ApplicationUseCasesGroup.FindSupportingCalls (role, component);
-                        if(ActiveUseCaseList.Count > 0)
+                        ArrayList ActiveCallList = tm.ApplicationUseCasesGroup.FindSupportingCalls (role, component);
+                        if(ActiveCallList.Count > 0)
                         {
                             cnt2++;
                             StringBuilder sb = new StringBuilder();
-                            foreach(string s in ActiveUseCaseList)
+                            foreach(string s in ActiveCallList)
                             {
                                 sb.Append(s + ", ");
                             }
-                            useCaseList.Add (sb.ToString());
+                            callList.Add (sb.ToString());
                             results.Append("<div usecase='" + cnt2 + "' onmouseover='showThis(1,this," + cnt2 + ")' onmouseout='showThis(0,this)' class='componentItemsText'>");
 							results.Append("[" + cnt2 + "]</div>");
                         }
@@ -777,16 +777,16 @@ namespace BranoRex.Torpedo2.TMAnalytics
 							results.Append("</div>");
 							results.Append("<br />");
 
-							ArrayList ActiveUseCaseList = tm.ApplicationUseCasesGroup.FindSupportingCalls (role, obj);
-                            if(ActiveUseCaseList.Count > 0)
+							ArrayList ActiveCallList = tm.ApplicationUseCasesGroup.FindSupportingCalls (role, obj);
+                            if(ActiveCallList.Count > 0)
                             {
                                 cnt2++;
                                 StringBuilder sb = new StringBuilder();
-                                foreach(string s in ActiveUseCaseList)
+                                foreach(string s in ActiveCallList)
                                 {
                                     sb.Append(s + ", ");
                                 }
-                                useCaseList.Add (sb.ToString());
+                                callList.Add (sb.ToString());
 								results.Append("<div usecase='" + cnt2 + "' onmouseover='showThis(1,this," + cnt2 + ")' onmouseout='showThis(0,this)' class='componentItemsText'>");
 								results.Append("[" + cnt2 + "]</div>");
                             }
@@ -819,7 +819,7 @@ namespace BranoRex.Torpedo2.TMAnalytics
              c = 0;
              // Entries are added only when at least one call was found, so each one ends in ", "
              // and can be cut by two characters.
-             foreach(string s in useCaseList)
+             foreach(string s in callList)
              {
                  c++;
                  results.Append("<span class='numSpan'>[" + c + "]</span><div class='itemListitem' id='item_" + c + "'>");
@@ -848,7 +848,7 @@ namespace BranoRex.Torpedo2.TMAnalytics
             ArrayList roleList = new ArrayList();
             ArrayList componentList = new ArrayList();
             ArrayList objectList = new ArrayList();
-            ArrayList extenalDependencyList = new ArrayList();
+            ArrayList externalDependencyList = new ArrayList();
             Hashtable accessHash = new Hashtable();
             TMBaseObject obj;
             string key, htmlVal;
@@ -899,8 +899,8 @@ namespace BranoRex.Torpedo2.TMAnalytics
                         }
                         if (call.Component is ExternalDependency)
                         {
-                            if (! extenalDependencyList.Contains (call.Component))
-                                extenalDependencyList.Add (call.Component);
+                            if (! externalDependencyList.Contains (call.Component))
+                                externalDependencyList.Add (call.Component);
                         }
                     }
                 }
@@ -1089,7 +1089,7 @@ namespace BranoRex.Torpedo2.TMAnalytics
                 }
             }
             // External dependencies have no ACL check here, so their cells are always yellow.
-            foreach (ExternalDependency dependency in extenalDependencyList)
+            foreach (ExternalDependency dependency in externalDependencyList)
             {
 				results.Append("<tr class='accessRow'>");
 				results.Append("<td class='componentElements'><span class='objectItem'>[ED]</span> " + EncodeHtml(dependency.getSingleLineDisplayName(MAX_COLUMN_WIDTH)) + "</td>");
